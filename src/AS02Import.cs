@@ -244,24 +244,23 @@ namespace AS02Import
                     try
                     {
                         // Opening for exclusive write access fails while another process still
-                        // holds the file, for example while it is still being copied in. Skipping
-                        // the file leaves allDeleted true for it, so the bundle folder can still
-                        // be deleted while this file has not been imported.
+                        // holds the file, for example while it is still being copied in. A skipped
+                        // file keeps its bundle folder for a later poll.
                         FileStream fs = File.Open(versionFile, FileMode.Open, FileAccess.Write, FileShare.None);
                         fs.Close();
                     }
                     catch (Exception)
                     {
                         LogMessage(EntryPtMsgType.eEntryPtInfo, string.Format("The version file {0} is not available. Will wait and try again later.", versionFile));
+                        allDeleted = false;
                         continue;
                     }
 
                     try // to import this clip
                     {
-                        int fileIndex = versionFileToAppend;
+                        int fileIndex = versionFileToAppend++;
                         // With exactly one MXF the clip keeps the bundle name. With several, each
-                        // clip gets "_<index>" appended. versionFileToAppend is never incremented,
-                        // so every file in the bundle gets "_0".
+                        // clip gets "_<index>" appended: _0, _1, ... in the order they are taken.
                         if (countMXF == 1) fileIndex = -1; // just one file, use the original name for the clip
 
                         if (!ProcessClip(versionFile, fileIndex)) // failed to import this clip
@@ -462,9 +461,9 @@ namespace AS02Import
 
         private string GetBundleName(string versionFile)
         {
-            // Works when the path has no backslash, because pos is then -1. A name with no '.'
-            // makes Substring throw. Callers only pass names ending in ".MXF".
-            int pos = versionFile.LastIndexOf('\\');
+            // Works when the path has no directory separator, because pos is then -1. A name with
+            // no '.' makes Substring throw. Callers only pass names ending in ".MXF".
+            int pos = versionFile.LastIndexOf(Path.DirectorySeparatorChar);
             string baseName = versionFile.Substring(pos + 1); // remove dir name
 
             pos = baseName.LastIndexOf('.');

@@ -344,8 +344,8 @@ namespace AS02Import
                     LogMessage(EntryPtMsgType.eEntryPtInfo, string.Format("AS02Import: Clip {0}/{1} already exists. Rename to: {2}/{3}.", movieBin, newClipName, movieBin, newName));
                 }
 
-                // xferItemState starts as PENDING, so if a stop request ends the wait loop early,
-                // the check below falls through and the clip counts as imported.
+                // A stop request that ends the wait loop before the transfer is done leaves done
+                // false: the clip does not count as imported and the file stays for the next start.
                 int XferId;
                 object xferItemState = TransferState.PENDING_STATE;
 
@@ -437,6 +437,11 @@ namespace AS02Import
                             done = true;
                             break;
                     }
+                }
+
+                if (done == false)
+                {
+                    return false;
                 }
 
                 // The state is checked after the loop, not inside the switch, so that ERROR and

@@ -223,6 +223,10 @@ namespace AS02Import
                     {
                         countMXF++;
                     }
+                    else if (mxfFile.ToUpper().EndsWith(".MXF.FAILED")) // failed on an earlier poll: keep its bundle
+                    {
+                        allDeleted = false;
+                    }
                 }
 
                 // Folders with no .MXF files are left untouched on every poll, including folders

@@ -32,10 +32,17 @@ namespace AS02Import.Tests
             Plugin.AddBundle(storage, "b1", "clip.mxf");
             Directory.CreateDirectory(Plugin.Clip(storage, "clip"));
 
-            Plugin.Create(storage, new FolderXfrQueue(storage), false, 0).FindNewAS02Bundle();
+            AS02Import import = Plugin.Create(storage, new FolderXfrQueue(storage), false, 0);
+            import.FindNewAS02Bundle();
 
             Assert.True(File.Exists(Path.Combine(storage, "in", "b1", "clip.mxf.failed")));
             Assert.False(File.Exists(Path.Combine(storage, "in", "b1", "clip.mxf")));
+
+            // A version file that imports on a later poll leaves the failed one in its bundle
+            Plugin.AddBundle(storage, "b1", "late.mxf");
+            import.FindNewAS02Bundle();
+
+            Assert.True(File.Exists(Path.Combine(storage, "in", "b1", "clip.mxf.failed")));
         }
 
         [Fact]

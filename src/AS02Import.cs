@@ -521,19 +521,19 @@ namespace AS02Import
             string baseName = "";
             long number = 0;
 
-            // The variable name says underscore, but this first pass looks for a hyphen. It is
-            // accepted only if everything after the hyphen parses as a long.
-            int underscorePos = uri.LastIndexOf('-');
-            if (underscorePos > 0 && long.TryParse(uri.Substring(underscorePos + 1, uri.Length - underscorePos - 1), out number))
+            // This first pass looks for a hyphen. It is accepted only if everything after the
+            // hyphen parses as a long.
+            int separatorPos = uri.LastIndexOf('-');
+            if (separatorPos > 0 && long.TryParse(uri.Substring(separatorPos + 1, uri.Length - separatorPos - 1), out number))
             {
-                baseName = uri.Substring(0, underscorePos + 1); // abc-
+                baseName = uri.Substring(0, separatorPos + 1); // abc-
             }
             if (baseName.Length == 0)
             {
-                underscorePos = uri.LastIndexOf('_');
-                if (underscorePos > 0 && long.TryParse(uri.Substring(underscorePos + 1, uri.Length - underscorePos - 1), out number))
+                separatorPos = uri.LastIndexOf('_');
+                if (separatorPos > 0 && long.TryParse(uri.Substring(separatorPos + 1, uri.Length - separatorPos - 1), out number))
                 {
-                    baseName = uri.Substring(0, underscorePos + 1); // abc_
+                    baseName = uri.Substring(0, separatorPos + 1); // abc_
                 }
             }
 

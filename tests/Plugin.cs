@@ -8,9 +8,9 @@ using GrassValley.Mseries.TransferQueue;
 
 namespace AS02Import.Tests
 {
-    // Makes the plug-in behind its licence check, as shared/PROJECT.md says: the fields that the
-    // constructor sets are set from the stand-ins over a new storage folder, whose source bin is
-    // "in" and whose destination bin is "bin\news".
+    // Makes the plug-in behind its licence check: the fields that the constructor sets are set
+    // from the stand-ins over a new storage folder, whose source bin is "in" and whose
+    // destination bin is "bin\news".
     internal static class Plugin
     {
         public static AS02Import Create(string storage, IXfrQueue2 xfrQueue, bool incrementMovieName, int newFileIntvl)
